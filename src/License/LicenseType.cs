@@ -1,0 +1,11 @@
+using System;
+
+namespace WelveTec.Envalidate.License
+{
+    [Serializable] 
+    public enum LicenseType
+    {
+        Standard,
+        Evaluation
+    }
+}
