@@ -1,0 +1,6 @@
+namespace WelveTec.Envalidate
+{
+    public class MemberProvider
+    {
+    }
+}
