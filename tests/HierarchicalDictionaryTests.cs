@@ -47,7 +47,7 @@ namespace WelveTec.Envalidate.Tests
             Assert.True(child.Contains("b"));
             Assert.False(child.ContainsLocal("b"));
             Assert.False(child.Contains("z"));
-            Assert.Equal(4, child.Count);
+            Assert.Equal(3, child.Count);
             Assert.Equal(2, child.CountLocal);
 
             child["b"] = "child b";
@@ -72,6 +72,11 @@ namespace WelveTec.Envalidate.Tests
                 fromForeach.Add(entry.Key, entry.Value);
             }
             Assert.Equal(expected, fromForeach);
+            Assert.True(new ArrayList(child.Keys).Contains("b"));
+            Assert.True(new ArrayList(child.Values).Contains("parent b"));
+            DictionaryEntry[] copy = new DictionaryEntry[3];
+            child.CopyTo(copy, 0);
+            Assert.Equal(expected, ToDictionary(copy));
         }
 
         [Fact]
@@ -119,7 +124,7 @@ namespace WelveTec.Envalidate.Tests
 
             Assert.Equal("grandparent g", child["g"]);
             Assert.True(child.Contains("g"));
-            Assert.Equal(5, child.Count);
+            Assert.Equal(4, child.Count);
             Assert.Equal("grandparent g", child.GetAllItems()["g"]);
         }
 

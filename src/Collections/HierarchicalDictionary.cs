@@ -70,12 +70,12 @@ namespace WelveTec.Envalidate.Collections
 
         public ICollection Keys
         {
-            get { return Dictionary.Keys; }
+            get { return GetAllItems().Keys; }
         }
 
         public ICollection Values
         {
-            get { return Dictionary.Values; }
+            get { return GetAllItems().Values; }
         }
 
         public bool IsReadOnly
@@ -122,7 +122,7 @@ namespace WelveTec.Envalidate.Collections
 
         public void CopyTo(Array array, int index)
         {
-            Dictionary.CopyTo(array, index);
+            GetAllItems().CopyTo(array, index);
         }
 
         public int Count
@@ -135,7 +135,7 @@ namespace WelveTec.Envalidate.Collections
                 }
                 else
                 {
-                    return Dictionary.Count + _parent.Count;
+                    return GetAllItems().Count;
                 }
             }
         }
