@@ -1,9 +1,11 @@
+using System;
+
 namespace WelveTec.Envalidate
 {
     public interface IValue
     {
         object Evaluate(IContext context);
-        MemberProvider GetReturnType(IContext context);
+        Type GetReturnType(IContext context);
         bool IsEquivalent(object obj);
     }
 }

@@ -1,6 +1,0 @@
-namespace WelveTec.Envalidate
-{
-    public class MemberProvider
-    {
-    }
-}
